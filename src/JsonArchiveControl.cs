@@ -70,6 +70,7 @@ public class JsonArchiveControl : MonoBehaviour
         /*storage structure*/
         Path = Application.persistentDataPath + "/ArchiveFile.Json";
         InitPath = "InitArchiveFile";
+        StartInit();
 
 
 
