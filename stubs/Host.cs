@@ -56,6 +56,7 @@ namespace UnityEngine
         public static void LoadScene(string name)
         {
             foreach (var g in objects.Where(g => g.transform.parent is null && !g.kept).ToArray()) Destroy(g);
+            behaviours.RemoveAll(b => !b);
             loads.Clear();
             scene = name;
             pending = null;
@@ -81,9 +82,8 @@ namespace UnityEngine
             Each("Update");
             foreach (var c in coroutines.ToArray()) if (!c.done && Ready(c)) Step(c);
             coroutines.RemoveAll(c => c.done);
-            var op = loads.FirstOrDefault(o => o.allowSceneActivation);
             if (pending != null) LoadScene(pending);
-            else if (op != null)
+            else if (loads.FirstOrDefault(o => o.allowSceneActivation) is AsyncOperation op)
             {
                 op.isDone = true;
                 LoadScene(op.scene);
@@ -197,12 +197,13 @@ namespace UnityEngine
         internal static void Add(MonoBehaviour b, bool fill)
         {
             behaviours.Add(b);
+            if (!fill) return;
             // As Unity's serializer does, public fields left null that are arrays, lists or
             // [Serializable] classes get empty ones.
             foreach (var f in b.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
             {
                 var t = f.FieldType;
-                if (!fill || f.GetValue(b) != null) continue;
+                if (f.GetValue(b) != null) continue;
                 if (t.IsArray) f.SetValue(b, Array.CreateInstance(t.GetElementType(), 0));
                 else if ((t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) ||
                     (t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && t != typeof(string) && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t)))
@@ -266,10 +267,7 @@ namespace UnityEngine
             copy.transform.localPosition = original.transform.localPosition;
             copy.transform.localScale = original.transform.localScale;
             ((RectTransform)copy.transform).sizeDelta = ((RectTransform)original.transform).sizeDelta;
-            bool was = loading;
-            loading = true;
             copy.transform.SetParent(parent, false);
-            loading = was;
             foreach (var c in original.components.Skip(1))
             {
                 var made = c.Copy();
@@ -296,11 +294,6 @@ namespace UnityEngine
 
         static bool Ready(Coroutine c)
         {
-            if (!c.owner)
-            {
-                c.done = true;
-                return false;
-            }
             switch (c.routine.Current)
             {
                 case WaitForSeconds _: return frame > c.frame && time >= c.until - 1e-6;

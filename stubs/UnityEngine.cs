@@ -256,7 +256,7 @@ namespace UnityEngine
                 bool text = typeof(T) == typeof(TextAsset);
                 string file = (text ? new[] { ".json", ".txt" } : new[] { ".png" })
                     .Select(e => Path.Combine(AppContext.BaseDirectory, "Resources", path + e))
-                    .FirstOrDefault(f => System.IO.File.Exists(f) && !path.EndsWith("/"));
+                    .FirstOrDefault(System.IO.File.Exists);
                 if (file != null)
                 {
                     asset = text ? new TextAsset { text = System.IO.File.ReadAllText(file) } : new Texture();

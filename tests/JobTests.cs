@@ -30,7 +30,7 @@ public class JobTests : Play
         Run("tap Play", "wait 1.1", "tap left");
         Assert.True(Shown("wall3"));
         Assert.False(Shown("wall0"));
-        Restart(data);
+        Restart();
         Run("tap Play", "wait 1.1");
         Assert.True(Shown("wall3"));
         Run("tap left");
@@ -73,7 +73,7 @@ public class JobTests : Play
     {
         Run("tap Play", "wait 1.1", "tap screwdriver", "tap right");
         Assert.True(File.Exists(Path.Combine(data, "ArchiveFile.Json")));
-        Restart(data);
+        Restart();
         Run("tap Play", "wait 1.1", "wait 0.02");
         Assert.Equal("Props", Parent("screwdriver"));
         Assert.Equal("screwdriver_icon", Texture("screwdriver"));

@@ -22,7 +22,7 @@ public abstract class Play : IDisposable
     }
 
     /// <summary>A new run of the program on the same data.</summary>
-    protected static void Restart(string data) => Game.Start(data);
+    protected void Restart() => Game.Start(data);
 
     /// <summary>Runs the commands and gives back what was printed meanwhile.</summary>
     protected string Run(params string[] commands)

@@ -61,7 +61,7 @@ public class RuleTests : Play
         Run("tap Play", "wait 1.1", "tap screwdriver", "tap picture", "tap battery", "tap key",
             "tap picture", "send picture OnPicture", "tap picture", "tap picture_use", "tap battery", "tap battery_prop",
             "tap left", "tap left", "tap left", "tap lock_left");
-        Restart(data);
+        Restart();
         Run("tap Play", "wait 1.1", "wait 0.02");
         Assert.Equal("dy", Parent("screwdriver"));
         Assert.Equal("Props", Parent("key"));
@@ -147,7 +147,7 @@ public class RuleTests : Play
     public void MuteIsKeptToTheNextStart()
     {
         Run("tap Mute");
-        Restart(data);
+        Restart();
         Assert.True(Find("Music").GetComponent<AudioSource>().mute);
         Assert.Equal("sound_off", Texture("Mute"));
         Assert.DoesNotContain("sound", Run("tap Play"));
