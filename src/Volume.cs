@@ -22,6 +22,15 @@ public class Volume : MonoBehaviour
     {
     }
 
+    void Update()
+    {
+        // A click is read every frame: frames without a fixed step would miss it in FixedUpdate.
+        if (Input.GetMouseButtonDown(0))
+        {
+            time = 0;
+        }
+    }
+
     void Awake()
     {
         // The first instance persists across scenes, and later copies destroy themselves.
@@ -29,6 +38,7 @@ public class Volume : MonoBehaviour
         {
             DontDestroyOnLoad(gameObject);
             volume = this;
+            level = PlayerPrefs.GetInt("level", level);
         }
         else if (volume != this)
         {
@@ -50,10 +60,6 @@ public class Volume : MonoBehaviour
     {
         // At a 0.02 s fixed step, 300 is reached after about 60 s without a click.
         time += 0.1f;
-        if (Input.GetMouseButtonDown(0))
-        {
-            time = 0;
-        }
 
         if(time >= 300)
         {
@@ -62,8 +68,8 @@ public class Volume : MonoBehaviour
             StartCoroutine(Gb());
         }
 
-        // level follows the "level" pref every step, so unsaved changes last only one step.
-        level = PlayerPrefs.GetInt("level");
+        // The "level" pref keeps level every step; Awake reads it back at the next start.
+        PlayerPrefs.SetInt("level", level);
 
         // The offline warning shows only while the loading overlay is up.
         if (Application.internetReachability == NetworkReachability.NotReachable && loading.activeSelf)

@@ -67,9 +67,9 @@ public class admobdemo : MonoBehaviour {
 		interstitialAd.OnAdLoaded += (object sender, System.EventArgs args) => {
 			interstitialAd.Show();
 		};
-		// A function of getting interstitial failed
+		// A function of getting interstitial failed: it is not loaded again at once; the next
+		// ShowInterstitial asks for one.
 		interstitialAd.OnAdFailedToLoad += (object sender, AdFailedToLoadEventArgs args) => {
-			interstitialAd.LoadAd(interstitialRequest);
 		};
 		//interstitial is opening
 		interstitialAd.OnAdOpening += (object sender, System.EventArgs args) => {
@@ -95,12 +95,9 @@ public class admobdemo : MonoBehaviour {
 				rewardBasedVideoAd.Show ();
 			}
 		};
-		// A function of getting video failed
+		// A function of getting video failed: it is not loaded again at once; the next
+		// ShowRewardedVideo asks for one.
 		rewardBasedVideoAd.OnAdFailedToLoad += (object sender, AdFailedToLoadEventArgs args) => {
-			if (DisplayVideo) {
-				rewardBasedVideoAd.LoadAd (rewardBasedVideoRequest, videoID);
-
-			}
 		};
 		rewardBasedVideoAd.OnAdOpening += (object sender, System.EventArgs args) => {
 			Opened = true;
@@ -155,12 +152,18 @@ public class admobdemo : MonoBehaviour {
 		}
 	}
 	public void ShowBannerMiddle() {
-		// Custom position 230, 215 from the top-left corner; each call replaces bannerView, so
-		// RemoveBanner acts on the latest banner.
+		// Custom position 230, 215 from the top-left corner; each call destroys the banner before
+		// it, so RemoveBanner acts on the only banner.
+		if (bannerView != null) {
+			bannerView.Destroy ();
+		}
 		this.bannerView = new BannerView(bannerID, AdSize.Banner, 230, 215);
 		bannerView.LoadAd(bannerRequest);
 	}
 	public void ShowBannerTop() {
+		if (bannerView != null) {
+			bannerView.Destroy ();
+		}
 		this.bannerView = new BannerView(bannerID, AdSize.Banner, AdPosition.Top);
 		bannerView.LoadAd(bannerRequest);
 	}

@@ -1,6 +1,6 @@
 // Stand-in for the Google Mobile Ads SDK (GoogleMobileAds.Api): an ad service is not rebuilt here.
-// Each call prints what the ad would do; every load succeeds, and a rewarded video is watched to
-// its end.
+// Each call prints what the ad would do; every load succeeds while online and fails offline, and a
+// rewarded video is watched to its end.
 using System;
 using UnityEngine;
 
@@ -30,6 +30,7 @@ namespace GoogleMobileAds.Api
         public BannerView(string adUnitId, AdSize size, AdPosition position) => place = "at the " + position.ToString().ToLower();
         public void LoadAd(AdRequest request) => Debug.Log("banner shown " + place);
         public void Hide() => Debug.Log("banner hidden");
+        public void Destroy() => Debug.Log("banner destroyed " + place);
     }
 
     public class InterstitialAd
@@ -41,6 +42,12 @@ namespace GoogleMobileAds.Api
         public bool IsLoaded() => loaded;
         public void LoadAd(AdRequest request)
         {
+            if (Application.internetReachability == NetworkReachability.NotReachable)
+            {
+                Debug.Log("interstitial failed to load");
+                OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs());
+                return;
+            }
             loaded = true;
             Debug.Log("interstitial loaded");
             OnAdLoaded?.Invoke(this, EventArgs.Empty);
@@ -69,6 +76,12 @@ namespace GoogleMobileAds.Api
         public bool IsLoaded() => loaded;
         public void LoadAd(AdRequest request, string adUnitId)
         {
+            if (Application.internetReachability == NetworkReachability.NotReachable)
+            {
+                Debug.Log("rewarded video failed to load");
+                OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs());
+                return;
+            }
             loaded = true;
             Debug.Log("rewarded video loaded");
             OnAdLoaded?.Invoke(this, EventArgs.Empty);

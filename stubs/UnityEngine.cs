@@ -222,7 +222,7 @@ namespace UnityEngine
         {
             System.IO.File.WriteAllText(File, JsonSerializer.Serialize(store));
         }
-        public static int GetInt(string key) => store.Ints.TryGetValue(key, out var v) ? v : 0;
+        public static int GetInt(string key, int defaultValue = 0) => store.Ints.TryGetValue(key, out var v) ? v : defaultValue;
         public static string GetString(string key) => store.Strings.TryGetValue(key, out var v) ? v : "";
         public static bool HasKey(string key) => store.Ints.ContainsKey(key) || store.Strings.ContainsKey(key);
         public static void SetInt(string key, int value)

@@ -10,7 +10,11 @@ public class JobTests : Play
     [Fact]
     public void PlayHidesTheBannerAndSwitchesToTheLevelOneSecondLater()
     {
-        Run("send Scense OnLevel");
+        Run("wait 0.02");
+        Assert.Equal(1, Volume.volume.level);
+        Run("send Scense OnLevel", "wait 0.02");
+        Assert.Equal(2, Volume.volume.level);
+        Restart();
         Assert.Equal(2, Volume.volume.level);
         Run("send admobdemo ShowBannerTop");
         var said = Run("tap Play", "wait 0.9");
@@ -136,8 +140,11 @@ public class JobTests : Play
     public void BannersAndInterstitialsAreShownAndRemoved()
     {
         Assert.Contains("banner shown at the top", Run("send admobdemo ShowBannerTop"));
-        Assert.Contains("banner shown at 230,215", Run("send admobdemo ShowBannerMiddle"));
+        Assert.Contains("banner destroyed at the top", Run("send admobdemo ShowBannerMiddle"));
         Assert.Contains("banner hidden", Run("send admobdemo RemoveBanner"));
+        Assert.Contains("banner destroyed at 230,215", Run("send admobdemo ShowBannerTop"));
+        var said = Run("offline", "send admobdemo ShowInterstitial", "online", "wait 1");
+        Assert.Equal("interstitial failed to load", said.Trim());
         Assert.Contains("interstitial loaded\ninterstitial opens", Run("send admobdemo ShowInterstitial").Replace("\r", ""));
     }
 

@@ -117,6 +117,11 @@ public class RuleTests : Play
         Assert.False(Shown("loading"));
         Run("wait 49.6");
         Assert.True(Shown("loading"));
+        // A tap on a frame with no fixed step counts too.
+        Time.timeScale = 0;
+        Run("tap More");
+        Time.timeScale = 1;
+        Assert.Equal(0, Volume.volume.time);
     }
 
     [Fact]
@@ -158,6 +163,7 @@ public class RuleTests : Play
     {
         Assert.Equal("", Run("send admobdemo ShowRewardedVideo"));
         Run("tap Play", "wait 1.1", "send LevelGame Onlevel", "wait 4.5");
+        Assert.Equal("rewarded video failed to load", Run("offline", "send admobdemo ShowRewardedVideo", "online").Trim());
         Run("send admobdemo ShowRewardedVideo");
         Assert.Equal(2, admobdemo.instance.Videohint);
         Assert.True(admobdemo.instance.Opened);
