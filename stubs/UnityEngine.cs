@@ -227,6 +227,8 @@ namespace UnityEngine
         public static bool HasKey(string key) => store.Ints.ContainsKey(key) || store.Strings.ContainsKey(key);
         public static void SetInt(string key, int value)
         {
+            // Volume sets "level" every fixed step: the file is written only when a value changes.
+            if (store.Ints.TryGetValue(key, out var old) && old == value) return;
             DeleteKey(key);
             store.Ints[key] = value;
             Save();
