@@ -51,7 +51,7 @@ public class Props_button : MonoBehaviour {
 		// false keeps local layout values, so the button fits the inventory slot.
 		transform.SetParent(Props.transform,false);
 		GetComponent<RawImage> ().texture = pe [1];
-		GetComponent<RawImage> ().color = new Vector4 (1, 1, 1, 1);
+		GetComponent<RawImage> ().color = Color.white;
 		gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2 (113, 113);
 		// From now on a click selects the item rather than picking it up again.
 		GetComponent<Button> ().onClick.RemoveListener (OnProps);
@@ -71,7 +71,7 @@ public class Props_button : MonoBehaviour {
 			prop = false;
 		}else{
 			// OnProp_save compares against this exact grey to store "itm_colol".
-			gameObject.GetComponent<RawImage> ().color = new Vector4 (0.4f, 0.4f, 0.4f, 1);
+			gameObject.GetComponent<RawImage> ().color = new Color (0.4f, 0.4f, 0.4f);
 		}
 
 	}
@@ -80,7 +80,7 @@ public class Props_button : MonoBehaviour {
 		if (itm.transform.parent != transform) {
 			itm.transform.SetParent(transform,false);
 		}
-		itm.GetComponent<RectTransform> ().localPosition = new Vector2 (0, 0);
+		itm.GetComponent<RectTransform> ().localPosition = Vector3.zero;
 		if (prop) {
 			
 			fe [1].SetActive (true);
