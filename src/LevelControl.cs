@@ -11,7 +11,7 @@ public class LevelControl : MonoBehaviour
     public static LevelControl instance;
 
     public GameObject Root;
-    int Index_a = 0;
+    int siblingIndex = 0;
     int infoNum;
 
     void Start()
@@ -56,8 +56,8 @@ public class LevelControl : MonoBehaviour
 
                 // Restored props keep array order. For example, saves at i=2 and i=5 get sibling
                 // indices 0 and 1.
-                JsonArchiveControl.instance.props[i].transform.SetSiblingIndex(Index_a);
-                Index_a++;
+                JsonArchiveControl.instance.props[i].transform.SetSiblingIndex(siblingIndex);
+                siblingIndex++;
                 JsonArchiveControl.instance.props[i].GetComponent<Button>().onClick.AddListener(JsonArchiveControl.instance.props[i].GetComponent<Props_button>().OnProps_y);
                 JsonArchiveControl.instance.props[i].GetComponent<Props_button>().fe[0].GetComponent<Button>().onClick.AddListener(JsonArchiveControl.instance.props[i].GetComponent<Props_button>().Onback);
 

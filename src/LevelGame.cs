@@ -17,7 +17,7 @@ public class LevelGame : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		// Same steps as OnGameover, taken when an interstitial has opened after Gb set Video_m.
+		// Same steps as OnGameover, taken when an interstitial has opened after ShowAdmob set Video_m.
 		if (admobdemo.instance.Video) {
 			//next level
 			Volume.volume.load_back.GetComponent<Button> ().onClick.RemoveListener (OnGameover);
@@ -34,11 +34,11 @@ public class LevelGame : MonoBehaviour {
 			Volume.volume.level = PlayerPrefs.GetInt ("level");
 			// Clears the item keys for indices 0–14 only; props with a higher savenu keep their
 			// keys.
-			for (int epe = 0; epe < 15; epe++) {
-				PlayerPrefs.SetInt ("save" + epe, 0);
-				PlayerPrefs.DeleteKey ("prop" + epe);
-				PlayerPrefs.DeleteKey ("saveitm" + epe);
-				PlayerPrefs.SetInt("itm_colol"+epe,0);
+			for (int i = 0; i < 15; i++) {
+				PlayerPrefs.SetInt ("save" + i, 0);
+				PlayerPrefs.DeleteKey ("prop" + i);
+				PlayerPrefs.DeleteKey ("saveitm" + i);
+				PlayerPrefs.SetInt("itm_colol"+i,0);
 			}
 			// With the file gone, StartInit rebuilds it from the InitArchiveFile template.
 			File.Delete (Application.persistentDataPath + "/ArchiveFile.Json");
@@ -58,24 +58,24 @@ public class LevelGame : MonoBehaviour {
 		PlayerPrefs.SetInt ("M", 0);
 		PlayerPrefs.SetInt ("level", 1);
 		Volume.volume.level = PlayerPrefs.GetInt ("level");
-		for (int epe = 0; epe < 15; epe++) {
-			PlayerPrefs.SetInt ("save" + epe, 0);
-			PlayerPrefs.DeleteKey ("prop" + epe);
-			PlayerPrefs.DeleteKey ("saveitm" + epe);
-			PlayerPrefs.SetInt("itm_colol"+epe,0);
+		for (int i = 0; i < 15; i++) {
+			PlayerPrefs.SetInt ("save" + i, 0);
+			PlayerPrefs.DeleteKey ("prop" + i);
+			PlayerPrefs.DeleteKey ("saveitm" + i);
+			PlayerPrefs.SetInt("itm_colol"+i,0);
 		}
 		File.Delete (Application.persistentDataPath + "/ArchiveFile.Json");
 	}
 	public void Onlevel(){
 
-		StartCoroutine (Gb());
+		StartCoroutine (ShowAdmob());
 		Congratulations.Play ("js");
 	}
 	/// <summary>
 	/// Timeline: 4 s until the loading screen and its listener, 1 s more until the interstitial,
 	/// then 3 s until the back button shows (8 s in all).
 	/// </summary>
-	IEnumerator Gb(){
+	IEnumerator ShowAdmob(){
 		yield return new WaitForSeconds (4);
 		admobdemo.instance.Video_m = true;
 		Volume.volume.loading.SetActive(true);

@@ -11,7 +11,7 @@ public class Password_lock : MonoBehaviour {
 	public int num;
 
 	public GameObject Starry_sky;
-	int n;
+	int turns;
 	public bool a;
 	public bool b;
 	void Start () {
@@ -40,8 +40,8 @@ public class Password_lock : MonoBehaviour {
 			}
 			number [i].texture = Resources.Load<Texture>("mate1/_" + k);
 		}
-		// n counts turns since Onback.
-		n++;
+		// Counts turns since Onback.
+		turns++;
 
 		if (num == -3) {
 			a = true;
@@ -51,8 +51,8 @@ public class Password_lock : MonoBehaviour {
 
 		}
 		// Opens only if -3 was reached, then -1, the sky is showing, num is -6, and this is
-		// exactly the tenth turn; Onback resets n and num but not a or b.
-		if (a && b && Starry_sky.activeSelf && num==-6 && n==10) {
+		// exactly the tenth turn; Onback resets turns and num but not a or b.
+		if (a && b && Starry_sky.activeSelf && num==-6 && turns==10) {
 			Volume.volume.OnSound (5);
 
 			Open.SetActive (true);
@@ -68,6 +68,6 @@ public class Password_lock : MonoBehaviour {
 			number [i].texture = Resources.Load<Texture>("mate1/_" + i);
 			num = 0;
 		}
-		n = 0;
+		turns = 0;
 	}
 }

@@ -65,7 +65,7 @@ public class Volume : MonoBehaviour
         {
             time = 0;
             loading.SetActive(true);
-            StartCoroutine(Gb());
+            StartCoroutine(ShowAdmob());
         }
 
         // The "level" pref keeps level every step; Awake reads it back at the next start.
@@ -88,7 +88,7 @@ public class Volume : MonoBehaviour
         }
     }
 
-    IEnumerator Gb()
+    IEnumerator ShowAdmob()
     {
         // Music is only muted when "mute" is 0, matching CloseAdmob, so a player's own mute is
         // left alone.
@@ -121,7 +121,7 @@ public class Volume : MonoBehaviour
             {
                 FocusStatus = 0;
                 loading.SetActive(true);
-                StartCoroutine(Gb());
+                StartCoroutine(ShowAdmob());
             }
         }
         else
