@@ -114,12 +114,10 @@ public class JsonArchiveControl : MonoBehaviour
         {
             SaveJson();
         }
-        StreamReader streamReader = File.OpenText(Path);
-        string str = streamReader.ReadToEnd();
-        streamReader.Dispose();
+        string str = File.ReadAllText(Path);
         print(str);
 
-        info = JsonConvert.DeserializeObject<GameInfo>(File.ReadAllText(Path));
+        info = JsonConvert.DeserializeObject<GameInfo>(str);
         
         
     }
